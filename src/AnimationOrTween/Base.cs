@@ -1,0 +1,24 @@
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// Direction that the tween should play in.
+	/// </summary>
+	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1, }
+
+	/// <summary>
+	/// What to do with the game object's active state when the tween finishes.
+	/// </summary>
+	public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1, }
+
+	/// <summary>
+	/// What to do with the game object's active state before the tween begins.
+	/// </summary>
+	public enum EnableCondition { DoNothing = 0, EnableThenPlay = 1, }
+
+	/// <summary>
+	/// What will trigger the tween's activation.
+	/// </summary>
+	public enum Trigger { OnClick = 0, OnHover = 1, OnPress = 2, OnHoverTrue = 3, OnHoverFalse = 4, OnPressTrue = 5,
+		OnPressFalse = 6, OnActivate = 7, OnActivateTrue = 8, OnActivateFalse = 9, OnDoubleClick = 10, OnSelect = 11,
+		OnSelectTrue = 12, OnSelectFalse = 13 }
+}
