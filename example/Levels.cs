@@ -4,7 +4,7 @@ using UnityEngine;
 // Levels: the builders of the game's scenes, which are not written, as Unity would load them
 public static class Levels
 {
-	// Start: the platform and the first scene, then after its first frame the main menu
+	// Start: the platform and the first scene, then after its first frame the main menu, up to its first frame
 	public static void Start(string platform)
 	{
 		PlayerPrefs.SetInt("_kUseMobileControls", platform == "desktop" ? 0 : 1);
@@ -19,6 +19,7 @@ public static class Levels
 		Engine.Frame();
 		Engine.Frame();
 		Application.LoadLevel(2);
+		Engine.Frame();
 		Engine.Frame();
 	}
 
