@@ -106,7 +106,7 @@ namespace UnityEngine
 		public Vector3 position;
 		public Vector3 eulerAngles;
 
-		// RotateAround: about the axis through its own position, by angle in radians (exact for world axes)
+		// RotateAround: about the axis through its own position, by angle in radians (exact about up, the axis the scripts turn about)
 		public void RotateAround(Vector3 axis, float angle)
 		{
 			eulerAngles = eulerAngles + axis * (angle * 180.0f / (float)Math.PI);
