@@ -74,10 +74,6 @@ public class ReverseTimer : MonoBehaviour
 			secondsToCount = 0;
 		}
 		
-		minsToCount= 0; 
-		secondsToCount = 30;
-		_lbl_Timer.text = "Timer  00:30:00";
-		
 		mins = minsToCount; 
 		sec = 59-secondsToCount;
 	}
@@ -133,7 +129,7 @@ public class ReverseTimer : MonoBehaviour
 		}
 		
 		ms1 = (int)sec;
-  		ms = (int)(100*(sec-ms1));
+  		ms = Mathf.CeilToInt(100*(sec-ms1));
 		
 		if (59f - sec < 0f)
 		{
@@ -151,20 +147,20 @@ public class ReverseTimer : MonoBehaviour
 		}
 		if ((59f - sec) < 10f)
 		{
-			secStr = "0" + (59f - sec).ToString("F0");
+			secStr = "0" + ((int)(59f - sec)).ToString();
 		}
 		else 
 		{
-			secStr = (59f - sec).ToString("F0");
+			secStr = ((int)(59f - sec)).ToString();
 		}
 		
-		if ((100 - ms)< 10)
+		if ((100 - ms) % 100 < 10)
 		{
-			mSecStr = "0"+ (100 - ms).ToString("F0");
+			mSecStr = "0"+ ((100 - ms) % 100).ToString("F0");
 		}
 		else 
 		{
-			mSecStr = (100 - ms).ToString("F0");
+			mSecStr = ((100 - ms) % 100).ToString("F0");
 		}
 		
 		if (minsStr == "00" && secStr == "00" && mSecStr == "00")

@@ -280,6 +280,11 @@ namespace UnityEngine
 		public static readonly float deltaTime = 1.0f / 60.0f;
 	}
 
+	public static class Mathf
+	{
+		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+	}
+
 	public static class Debug
 	{
 		// Log

@@ -179,19 +179,21 @@ public class Tests
 	}
 
 	[Fact]
-	public void TimerCountsDownFrom30SecondsPausesResumesAndTimesOut()
+	public void TimerCountsDownTheChosenMinutePausesResumesAndTimesOut()
 	{
-		Play();
-		UILabel timer = Find("ReverseTimer").GetComponent<UILabel>();
+		Levels.Start("android");
+		Press("btnSelectThemePanel_Theme4_SkateArena_Clicked");
+		Click("btnSkillLevelPanel_Level3_ProSkater_Clicked");
 		Engine.Frame();
-		Assert.StartsWith("Timer:  00:30", timer.text);
+		UILabel timer = Find("ReverseTimer").GetComponent<UILabel>();
 		Engine.Run(10);
-		Assert.StartsWith("Timer:  00:20", timer.text);
+		Assert.StartsWith("Timer:  00:4", timer.text);
+		string paused = timer.text;
 		Find("ReverseTimer").SendMessage("PauseTimer");
 		Engine.Run(5);
-		Assert.StartsWith("Timer:  00:20", timer.text);
+		Assert.Equal(paused, timer.text);
 		Find("ReverseTimer").SendMessage("ResumeTimer");
-		Engine.Run(19);
+		Engine.Run(48);
 		Assert.False(ReverseTimer.timeOut);
 		Engine.Run(2);
 		Assert.True(ReverseTimer.timeOut);
