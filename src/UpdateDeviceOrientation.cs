@@ -17,7 +17,7 @@ public class UpdateDeviceOrientation : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 		
-		Screen.sleepTimeout = 1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		if(PlayerPrefs.GetInt("_kUseMobileControls") == 0)
 		{

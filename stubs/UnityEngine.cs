@@ -265,6 +265,11 @@ namespace UnityEngine
 		public static ScreenOrientation orientation;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	// Input: set by the host, standing in for the phone
 	public static class Input
 	{

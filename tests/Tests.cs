@@ -240,6 +240,7 @@ public class Tests
 	{
 		Play();
 		Assert.NotNull(Find("UpdateDeviceOrientation"));
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		PlayerPrefs.SetInt("_kiAdIsVisible", 0);
 		PlayerPrefs.SetInt("_kAdmobIphoneIsVisible", 1);
 		Engine.Frame();
