@@ -287,6 +287,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		// CeilToInt
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 	}
 
